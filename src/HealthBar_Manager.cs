@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Sets UI fill amounts from 0 to 1; health and energy are divided by 100, while the gauges must
+/// already be fractions.
+/// </summary>
+public class HealthBar_Manager : MonoBehaviour {
+    public Image HealthBar, Energy, Virus, Vacine;
+    float CurHealth, CurEnergy, Property;
+    float HealthMax = 100f, EnergyMax = 100f;
+
+    void Awake() {
+
+    }
+
+    void Start() {
+
+    }
+
+    // Update is called once per frame
+    void Update() {
+
+    }
+
+    public void UpdateHealth(float NewHealth) {
+        float f = NewHealth / HealthMax;
+        HealthBar.fillAmount = f;
+    }
+
+    public void UpdateEnergy(float NewEnergy) {
+        float f = NewEnergy / EnergyMax;
+        Energy.fillAmount = f;
+    }
+
+    public void UpdateVirus(float NewVirus) {
+        Virus.fillAmount = NewVirus;
+    }
+
+    public void UpdateVacine(float NewVacine) {
+        Vacine.fillAmount = NewVacine;
+    }
+}

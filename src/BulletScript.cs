@@ -19,8 +19,6 @@ public class BulletScript : MonoBehaviour {
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
 		// 2D physics reference
 		rigidbody2d = gameObject.GetComponent<Rigidbody2D>();
-		// The starting y position is kept and later used as the vertical velocity.
-		height = transform.position.y;
 	}
     void Start()
     {
@@ -37,7 +35,7 @@ public class BulletScript : MonoBehaviour {
     // Put Physics code here
 
 	void FixedUpdate(){
-        rigidbody2d.velocity = new Vector2( BulletSpeed, height);
+        rigidbody2d.velocity = new Vector2( BulletSpeed, 0f);
         LocationCheck();
     }
 

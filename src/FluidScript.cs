@@ -21,7 +21,8 @@ public class FluidScript : MonoBehaviour {
     }
 
     void Update() {
-
+        AnimDT -= Time.deltaTime;
+        FluidAnim();
     }
 
     void OnCollisionEnter2D(Collision2D Col) {

@@ -111,7 +111,7 @@ public class InputHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unpausing restores the time scale to 1. Pausing does not change the time scale itself.
+    /// Pausing stops time; unpausing restores the time scale to 1.
     /// </summary>
     void Pause()
     {
@@ -125,6 +125,7 @@ public class InputHandler : MonoBehaviour {
         else
         {
             Paused = true;
+            Time.timeScale = 0;
             IsControlled = false;
             PausedMenu.Paused(true);
         }

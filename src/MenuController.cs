@@ -103,6 +103,7 @@ public class MenuController : MonoBehaviour
     /// </summary>
     public void ScreenSelect(Screen NewScreen) //transition screen Selection
     {
+        State = NewScreen;
         switch (NewScreen)
         {
             case Screen.TitleScreen: //Screen displayed first

@@ -40,7 +40,7 @@ public class PauseScript : MonoBehaviour
         switch (Button)
         {
             case "Pause":
-                Paused(false);
+                GameObject.FindGameObjectWithTag("Player").SendMessage("Pause");
                 break;
             case "Options":
 

@@ -17,11 +17,7 @@ public class PlayerAnimation : MonoBehaviour {
 	public float GunTime;
 	public bool Jump = false;
 
-	/// <summary>
-	/// Starts negative, so a frame index used before UpdateState or upgrade resets it to zero would
-	/// be out of range.
-	/// </summary>
-	public int CurFrame = -5;
+	public int CurFrame = 0;
 
 	//Full sets
 	private Sprite[] Idle;

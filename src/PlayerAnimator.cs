@@ -125,10 +125,8 @@ public class PlayerAnimator : MonoBehaviour {
 		}else{
 			if(DTime >= FrameInterval){
 				DTime -= FrameInterval;
-				// The index moves up before lookup, so the intro's first frame shows only if
-				// CurFrame starts at -1.
-				CurFrame++;
 				CurrentFrame = ActiveSet[CurFrame];
+				CurFrame++;
 			}
 		}
 	}

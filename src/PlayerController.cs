@@ -156,13 +156,12 @@ public class PlayerController : MonoBehaviour {
     void EnergyRegen() {
         MainBar.SendMessage("UpdateEnergy", CurE);
         if (CurE < MaxE && CurE >= 0f) {
-            // Energy regains 5 per second. Once it reaches MaxE or above, it is set to 100 rather
-            // than to MaxE.
+            // Energy regains 5 per second. Once it reaches MaxE or above, it is set to MaxE.
             CurE = ((Time.deltaTime * 5f) + CurE);
         } else if (CurE < 0f) {
             CurE = 0f;
         } else {
-            CurE = 100f;
+            CurE = MaxE;
         }
     }
 

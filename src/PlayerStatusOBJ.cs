@@ -138,12 +138,10 @@ public class PlayerStatusOBJ : MonoBehaviour
     {
         if (File.Exists(Application.persistentDataPath + "/PlayerStat.dat"))
         {
-            // FileMode.Create empties the file, so the next Load would read empty text rather than
-            // default stats.
-            FileStream FS = File.Open(Application.persistentDataPath + "/PlayerStat.dat", FileMode.Create);
+            // The start stats are written back, so the next Load reads them.
             PlayerStats Clear = new PlayerStats();
             CurrentData = Clear;           
-            FS.Close();
+            Save();
            
         }
     }

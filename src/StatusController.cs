@@ -45,6 +45,7 @@ public class StatusController : MonoBehaviour {
         CurG = VacineCapacity;
         CurV = VirusCapacity;
         PC.SetupEnergy(EnergyCapacity, EnergyEfficiency);
+        PH.SetupHealth(MaximumHealth);
     }
 
     void Start() {

@@ -108,7 +108,7 @@ public static class Scenes
 
         Solid("Floor", GroundLayer, 10f, 19.5f, 60f, 1f);
         Solid("Wall", WallLayer, 24f, 24f, 1f, 8f);
-        Add<SpikeScript>(Solid("Spike", 0, 4f, 20.25f, 1f, 0.5f), ("DamageValue", 10f), ("Mod", 1f), ("LaunchHeight", 8f));
+        Add<SpikeScript>(Solid("Spike", 0, 4f, 20.25f, 1f, 0.5f), ("DamageValue", 10f), ("Mod", 1f), ("LaunchHeight", 12f));
         Fluid("FluidB", 9f);
         Fluid("FluidR", 14f);
         Fluid("FluidG", 19f);

@@ -63,7 +63,7 @@ namespace UnityEngine
         static Collider2D[] Colliders() => Engine.Live().SelectMany(o => o.components.OfType<Collider2D>()).ToArray();
 
         // Bodies fall and move; a body that ends inside a collider is pushed out along the shorter
-        // axis and loses that part of its velocity; first touches send OnCollisionEnter2D to both.
+        // axis and loses the part of its velocity that went in; first touches send OnCollisionEnter2D to both.
         internal static void Step(float dt)
         {
             Collider2D[] colliders = Colliders();
@@ -81,12 +81,12 @@ namespace UnityEngine
                     if (o.x < o.y)
                     {
                         body.transform.position += new Vector3(right ? o.x : -o.x, 0, 0);
-                        body.velocity.x = 0;
+                        if (right ? body.velocity.x < 0 : body.velocity.x > 0) body.velocity.x = 0;
                     }
                     else
                     {
                         body.transform.position += new Vector3(0, up ? o.y : -o.y, 0);
-                        body.velocity.y = 0;
+                        if (up ? body.velocity.y < 0 : body.velocity.y > 0) body.velocity.y = 0;
                     }
                 }
             }

@@ -170,7 +170,7 @@ public static class Scenes
         button.onClick.AddListener(script.SendInput);
     }
 
-    static GameObject Bullet(string name)
+    public static GameObject Bullet(string name)
     {
         GameObject bullet = New(name);
         bullet.AddComponent<SpriteRenderer>().sprite = Art(name);
@@ -188,7 +188,7 @@ public static class Scenes
         return room;
     }
 
-    static GameObject Solid(string name, int layer, float x, float y, float width, float height)
+    public static GameObject Solid(string name, int layer, float x, float y, float width, float height)
     {
         GameObject go = New(name, null, x, y);
         go.layer = layer;

@@ -1,0 +1,191 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 12 to 15: platform and saw, the level, the earlier player and the sprite previews. No scene
+/// of the game holds the earlier player or the previews, so their tests host them as a scene would.
+/// </summary>
+public class WorldTests : GameTest
+{
+    static void Host(string scene, System.Action build)
+    {
+        global::Host.Start("MainMenu");
+        Engine.Scenes[scene] = build;
+        Engine.LoadScene(scene);
+    }
+
+    static string SpriteOf(GameObject go) => go.GetComponent<SpriteRenderer>().sprite?.name;
+
+    [Fact]
+    public void PlatformTurnsEveryLoopTimeAndCarriesTheHero()
+    {
+        global::Host.Start("MainGame");
+        GameObject platform = Find("Platform"), player = Find("Player");
+        Run("wait 20");
+        Assert.Equal(-2f, platform.GetComponent<Rigidbody2D>().velocity.x);
+        player.transform.position = platform.transform.position + new Vector3(0, 0.8f, 0);
+        float start = player.transform.position.x;
+        Run("wait 30");
+        Assert.True(player.transform.position.x < start - 0.8f);
+        Assert.Equal(platform.transform.position.x, player.transform.position.x, 0);
+        Assert.Equal(21.75f, player.transform.position.y, 1);
+        Run("wait 60");
+        Assert.Equal(2f, platform.GetComponent<Rigidbody2D>().velocity.x);
+    }
+
+    [Fact]
+    public void SawSpinsAndTurnsEveryLoopTime()
+    {
+        global::Host.Start("MainGame");
+        Rigidbody2D saw = Get<Rigidbody2D>("Saw");
+        Run("wait 10");
+        Assert.Equal(50f, saw.rotation);
+        Assert.Equal(2f, saw.velocity.x);
+        Assert.True(saw.transform.position.x > 0.2f);
+        Run("wait 100");
+        Assert.Equal(-2f, saw.velocity.x);
+    }
+
+    [Fact]
+    public void LevelPlacesAPrefabOfEachRoomsTypeAtItsGridPosition()
+    {
+        Random.InitState(7);
+        global::Host.Start("MainGame");
+        Run("wait 1");
+        MasterGridBuilder grid = Get<MasterGridBuilder>("Level");
+        int[] types = Field<int[]>(grid, "RoomTypes");
+        HashSet<int> path = Field<Dictionary<int, int>>(grid, "Pathing").Values.ToHashSet();
+        Assert.Equal(1, types[1]);
+        Assert.True(path.Count > 6);
+        GameObject[] rooms = Engine.Live().Where(o => o.name.StartsWith("Type")).ToArray();
+        Assert.Equal(36, rooms.Length);
+        for (int i = 1; i < 37; i++)
+        {
+            Assert.Equal(path.Contains(i), types[i] != 0);
+            var at = new Vector2((i - 1) % 6 * 61.44f, (i - 1) / 6 * -61.44f);
+            Assert.Single(rooms, r => r.name.StartsWith("Type" + types[i]) && ((Vector2)r.transform.position - at).x == 0 && ((Vector2)r.transform.position - at).y == 0);
+        }
+    }
+
+    [Fact]
+    public void HorizontalTilePlacesThePrefabOfTheMatchingSetAndReturnsItsExit()
+    {
+        Host("Tiles", () =>
+        {
+            Horizontal_Tile tiles = Scenes.New("Tiles").AddComponent<Horizontal_Tile>();
+            foreach (string set in new[] { "1_1", "1_0", "0_2", "2_2" })
+            {
+                GameObject prefab = Scenes.New("Tile" + set);
+                Engine.MarkPrefab(prefab);
+                Scenes.Set(tiles, "Tile" + set, new[] { prefab });
+            }
+        });
+        Horizontal_Tile tile = Get<Horizontal_Tile>("Tiles");
+        var exits = new HashSet<int>();
+        for (int i = 0; i < 12; i++)
+        {
+            int exit = Assert.Single(tile.Startup(1, new Vector2(i, 0), SubTile.Direction.Right));
+            exits.Add(exit);
+            Assert.Single(Engine.Live(), o => o.name == "Tile1_" + exit + "(Clone)" && o.transform.position.x == i);
+            exit = Assert.Single(tile.Startup(2, new Vector2(i, 5), SubTile.Direction.Left));
+            exits.Add(exit);
+            Assert.Single(Engine.Live(), o => o.name == "Tile" + exit + "_2(Clone)" && o.transform.position.x == i);
+        }
+        Assert.Equal(new[] { 0, 1, 2 }, exits.OrderBy(e => e));
+    }
+
+    static void EarlierPlayerScene()
+    {
+        GameObject master = Scenes.New("GameMaster");
+        master.tag = "GameMaster";
+        master.AddComponent<GameMaster>();
+        Scenes.Solid("Floor", Scenes.GroundLayer, 0f, -0.5f, 40f, 1f);
+        GameObject player = Scenes.New("Player", null, 0f, 0.5f);
+        player.tag = "Player";
+        player.AddComponent<SpriteRenderer>();
+        player.AddComponent<Rigidbody2D>().gravityScale = 2f;
+        player.AddComponent<BoxCollider2D>();
+        Scenes.Add<PlayerAnimation>(player, ("FrameInterval", 0.1f), ("GunTime", 1f));
+        Scenes.Add<PlayerManager>(player, ("Colour", "B"), ("Bullet_B", Scenes.Bullet("BulletB")), ("Bullet_R", Scenes.Bullet("BulletR")),
+            ("Bullet_G", Scenes.Bullet("BulletG")), ("Ground", (LayerMask)(1 << Scenes.GroundLayer)), ("MaxWalkSpeed", 5f), ("JumpForce", 8f), ("FireCD", 0.5f));
+        player.AddComponent<PlayerInput>();
+        Scenes.New("GroundCheck", player, 0f, -0.5f);
+        Scenes.New("BulletSpawn", player, 0.6f, 0f);
+        Scenes.Add<PowerUpData>(Scenes.Solid("PowerUp", 0, 3f, 0.25f, 0.5f, 0.5f), ("Status_Buff", PowerUpData.Upgrade.Red));
+    }
+
+    [Fact]
+    public void EarlierPlayerIntroWalkShootAndRedPowerUp()
+    {
+        Host("EarlierPlayer", EarlierPlayerScene);
+        GameObject player = Find("Player");
+        PlayerInput input = player.GetComponent<PlayerInput>();
+        Run("wait 8");
+        Assert.False(input.IsControlled);
+        Assert.Equal("P_Intro_B_0", SpriteOf(player));
+        Run("wait 20");
+        Assert.True(input.IsControlled);
+
+        Run("MoveAxis=1 10");
+        Assert.Equal(1f, player.transform.position.x, 1);
+        Assert.StartsWith("P_Run_B", SpriteOf(player));
+        Run("space 20");
+        Assert.Single(Engine.Live(), o => o.name == "BulletB(Clone)");
+        Assert.Contains("Gun", SpriteOf(player));
+        Run("up", "wait 5");
+        Assert.True(player.transform.position.y > 0.8f);
+
+        Run("wait 60");
+        for (int i = 0; i < 30 && Find("PowerUp") != null; i++) Run("MoveAxis=1 2");
+        Assert.Null(Find("PowerUp"));
+        Run("wait 2");
+        Assert.Equal("R", player.GetComponent<PlayerManager>().Colour);
+        Assert.Equal(0.75f, player.GetComponent<PlayerManager>().FireCD);
+        Assert.False(input.IsControlled);
+        Run("wait 30", "space 8");
+        Assert.True(input.IsControlled);
+        Assert.Contains("_R_L_", SpriteOf(player));
+        Assert.Single(Engine.Live(), o => o.name == "BulletR(Clone)");
+    }
+
+    [Fact]
+    public void AnimTesterLoopsEverySpriteUnderItsPath()
+    {
+        Host("Preview", () => Scenes.Add<AnimTester>(Scenes.New("Tester"), ("FilePath", "Stream/Stream_Run_B"), ("Interval", 0.1f))
+            .gameObject.AddComponent<SpriteRenderer>());
+        var shown = new List<string>();
+        for (int i = 0; i < 40; i++)
+        {
+            Run("wait 1");
+            string name = SpriteOf(Find("Tester"));
+            if (name != null && (shown.Count == 0 || shown[^1] != name)) shown.Add(name);
+        }
+        Assert.Equal(new[] { "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1" }, shown.Take(6));
+    }
+
+    [Fact]
+    public void PlayerAnimatorShowsEveryIntroFrameThenLoopsIdleWithControlBack()
+    {
+        Host("Preview", () =>
+        {
+            GameObject preview = Scenes.New("Preview");
+            preview.AddComponent<SpriteRenderer>();
+            preview.AddComponent<PlayerInput>().enabled = false;
+            preview.AddComponent<PlayerAnimator>().GetComponent<SpriteData>().CompileAnimSets("G");
+        });
+        GameObject go = Find("Preview");
+        Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1" }, go.GetComponent<SpriteData>().Intro.Select(s => s.name));
+        var shown = new List<string>();
+        for (int i = 0; i < 80; i++)
+        {
+            Run("wait 1");
+            string name = SpriteOf(go);
+            if (name != null && (shown.Count == 0 || shown[^1] != name)) shown.Add(name);
+        }
+        Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1", "P_Idle_G_0", "P_Idle_G_1", "P_Idle_G_0", "P_Idle_G_1" }, shown);
+        Assert.True(go.GetComponent<PlayerInput>().IsControlled);
+        Assert.Equal(0, Engine.Errors);
+    }
+}

@@ -89,12 +89,12 @@ namespace UnityEngine
             return c;
         }
 
-        // Calls the method on every behaviour of this object, private ones included; a number is
-        // converted to the parameter's number type.
+        // Calls the method on every behaviour of this active object, private ones included; a number
+        // is converted to the parameter's number type.
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
+            foreach (MonoBehaviour b in Live ? components.OfType<MonoBehaviour>().ToArray() : new MonoBehaviour[0])
             {
                 MethodInfo m = Engine.Method(b.GetType(), methodName);
                 if (m == null) continue;

@@ -9,9 +9,9 @@ using Xunit;
 /// </summary>
 public class WorldTests : GameTest
 {
-    static void Host(string scene, System.Action build)
+    static void HostScene(string scene, System.Action build)
     {
-        global::Host.Start("MainMenu");
+        Engine.Reset();
         Engine.Scenes[scene] = build;
         Engine.LoadScene(scene);
     }
@@ -21,7 +21,7 @@ public class WorldTests : GameTest
     [Fact]
     public void PlatformTurnsEveryLoopTimeAndCarriesTheHero()
     {
-        global::Host.Start("MainGame");
+        Host.Start("MainGame");
         GameObject platform = Find("Platform"), player = Find("Player");
         Run("wait 20");
         Assert.Equal(-2f, platform.GetComponent<Rigidbody2D>().velocity.x);
@@ -38,7 +38,7 @@ public class WorldTests : GameTest
     [Fact]
     public void SawSpinsAndTurnsEveryLoopTime()
     {
-        global::Host.Start("MainGame");
+        Host.Start("MainGame");
         Rigidbody2D saw = Get<Rigidbody2D>("Saw");
         Run("wait 10");
         Assert.Equal(50f, saw.rotation);
@@ -52,7 +52,7 @@ public class WorldTests : GameTest
     public void LevelPlacesAPrefabOfEachRoomsTypeAtItsGridPosition()
     {
         Random.InitState(7);
-        global::Host.Start("MainGame");
+        Host.Start("MainGame");
         Run("wait 1");
         MasterGridBuilder grid = Get<MasterGridBuilder>("Level");
         int[] types = Field<int[]>(grid, "RoomTypes");
@@ -72,7 +72,7 @@ public class WorldTests : GameTest
     [Fact]
     public void HorizontalTilePlacesThePrefabOfTheMatchingSetAndReturnsItsExit()
     {
-        Host("Tiles", () =>
+        HostScene("Tiles", () =>
         {
             Horizontal_Tile tiles = Scenes.New("Tiles").AddComponent<Horizontal_Tile>();
             foreach (string set in new[] { "1_1", "1_0", "0_2", "2_2" })
@@ -119,7 +119,7 @@ public class WorldTests : GameTest
     [Fact]
     public void EarlierPlayerIntroWalkShootAndRedPowerUp()
     {
-        Host("EarlierPlayer", EarlierPlayerScene);
+        HostScene("EarlierPlayer", EarlierPlayerScene);
         GameObject player = Find("Player");
         PlayerInput input = player.GetComponent<PlayerInput>();
         Run("wait 8");
@@ -153,7 +153,7 @@ public class WorldTests : GameTest
     [Fact]
     public void AnimTesterLoopsEverySpriteUnderItsPath()
     {
-        Host("Preview", () => Scenes.Add<AnimTester>(Scenes.New("Tester"), ("FilePath", "Stream/Stream_Run_B"), ("Interval", 0.1f))
+        HostScene("Preview", () => Scenes.Add<AnimTester>(Scenes.New("Tester"), ("FilePath", "Stream/Stream_Run_B"), ("Interval", 0.1f))
             .gameObject.AddComponent<SpriteRenderer>());
         var shown = new List<string>();
         for (int i = 0; i < 40; i++)
@@ -168,7 +168,7 @@ public class WorldTests : GameTest
     [Fact]
     public void PlayerAnimatorShowsEveryIntroFrameThenLoopsIdleWithControlBack()
     {
-        Host("Preview", () =>
+        HostScene("Preview", () =>
         {
             GameObject preview = Scenes.New("Preview");
             preview.AddComponent<SpriteRenderer>();

@@ -65,7 +65,6 @@ namespace UnityEngine
     {
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
     }
 
     public static class Debug

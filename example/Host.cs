@@ -15,6 +15,7 @@ public static class Host
         Engine.Reset();
         Engine.Scenes["MainMenu"] = Scenes.MainMenu;
         Engine.Scenes["MainGame"] = Scenes.MainGame;
+        Engine.Scenes["EarlierPlayer"] = Scenes.EarlierPlayer;
         Engine.LoadScene(scene);
     }
 

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// Builds the two scenes from the game's own classes, sets the inspector values and wires the UI
+/// Builds the scenes from the game's own classes, sets the inspector values and wires the UI
 /// buttons to the methods the scenes call. Art is blank placeholder sprites.
 /// </summary>
 public static class Scenes
@@ -130,6 +130,40 @@ public static class Scenes
         grid.Type2 = new[] { Room("Type2a"), Room("Type2b") };
         grid.Type3 = new[] { Room("Type3a"), Room("Type3b") };
         grid.Type4 = new[] { Room("Type4a"), Room("Type4b") };
+    }
+
+    // The earlier player with its power-ups, and the two sprite previews, which no scene of the game holds.
+    public static void EarlierPlayer()
+    {
+        GameObject master = New("GameMaster");
+        master.tag = "GameMaster";
+        master.AddComponent<GameMaster>();
+        Solid("Floor", GroundLayer, 0f, -0.5f, 40f, 1f);
+        GameObject player = New("Player", null, 0f, 0.5f);
+        player.tag = "Player";
+        player.AddComponent<SpriteRenderer>();
+        player.AddComponent<Rigidbody2D>().gravityScale = 2f;
+        player.AddComponent<BoxCollider2D>();
+        Add<PlayerAnimation>(player, ("FrameInterval", 0.1f), ("GunTime", 1f));
+        Add<PlayerManager>(player, ("Colour", "B"), ("Bullet_B", Bullet("BulletB")), ("Bullet_R", Bullet("BulletR")), ("Bullet_G", Bullet("BulletG")),
+            ("Ground", (LayerMask)(1 << GroundLayer)), ("MaxWalkSpeed", 5f), ("JumpForce", 8f), ("FireCD", 0.5f));
+        player.AddComponent<PlayerInput>();
+        New("GroundCheck", player, 0f, -0.5f);
+        New("BulletSpawn", player, 0.6f, 0f);
+        float x = 3f;
+        foreach (PowerUpData.Upgrade buff in new[] { PowerUpData.Upgrade.Green, PowerUpData.Upgrade.Red, PowerUpData.Upgrade.Blue })
+        {
+            Add<PowerUpData>(Solid(buff.ToString(), 0, x, 0.25f, 0.5f, 0.5f), ("Status_Buff", buff));
+            x += 4f;
+        }
+
+        GameObject tester = New("Tester", null, -6f, 4f);
+        tester.AddComponent<SpriteRenderer>();
+        Add<AnimTester>(tester, ("FilePath", "Stream/Stream_Run_B"), ("Interval", 0.1f));
+        GameObject preview = New("Preview", null, -3f, 4f);
+        preview.AddComponent<SpriteRenderer>();
+        preview.AddComponent<PlayerInput>().enabled = false;
+        preview.AddComponent<PlayerAnimator>().GetComponent<SpriteData>().CompileAnimSets("G");
     }
 
     public static GameObject New(string name, GameObject parent = null, float x = 0f, float y = 0f, bool active = true)

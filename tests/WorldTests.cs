@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 to 15: platform and saw, the level, the earlier player and the sprite previews. No scene
-/// of the game holds the earlier player or the previews, so their tests host them as a scene would.
+/// Jobs 12 to 15: platform and saw, the level, the earlier player and the sprite previews, the last
+/// two through the host's scene EarlierPlayer.
 /// </summary>
 public class WorldTests : GameTest
 {
@@ -96,30 +96,10 @@ public class WorldTests : GameTest
         Assert.Equal(new[] { 0, 1, 2 }, exits.OrderBy(e => e));
     }
 
-    static void EarlierPlayerScene()
-    {
-        GameObject master = Scenes.New("GameMaster");
-        master.tag = "GameMaster";
-        master.AddComponent<GameMaster>();
-        Scenes.Solid("Floor", Scenes.GroundLayer, 0f, -0.5f, 40f, 1f);
-        GameObject player = Scenes.New("Player", null, 0f, 0.5f);
-        player.tag = "Player";
-        player.AddComponent<SpriteRenderer>();
-        player.AddComponent<Rigidbody2D>().gravityScale = 2f;
-        player.AddComponent<BoxCollider2D>();
-        Scenes.Add<PlayerAnimation>(player, ("FrameInterval", 0.1f), ("GunTime", 1f));
-        Scenes.Add<PlayerManager>(player, ("Colour", "B"), ("Bullet_B", Scenes.Bullet("BulletB")), ("Bullet_R", Scenes.Bullet("BulletR")),
-            ("Bullet_G", Scenes.Bullet("BulletG")), ("Ground", (LayerMask)(1 << Scenes.GroundLayer)), ("MaxWalkSpeed", 5f), ("JumpForce", 8f), ("FireCD", 0.5f));
-        player.AddComponent<PlayerInput>();
-        Scenes.New("GroundCheck", player, 0f, -0.5f);
-        Scenes.New("BulletSpawn", player, 0.6f, 0f);
-        Scenes.Add<PowerUpData>(Scenes.Solid("PowerUp", 0, 3f, 0.25f, 0.5f, 0.5f), ("Status_Buff", PowerUpData.Upgrade.Red));
-    }
-
     [Fact]
-    public void EarlierPlayerIntroWalkShootAndRedPowerUp()
+    public void EarlierPlayerIntroWalkShootAndGreenPowerUp()
     {
-        HostScene("EarlierPlayer", EarlierPlayerScene);
+        Host.Start("EarlierPlayer");
         GameObject player = Find("Player");
         PlayerInput input = player.GetComponent<PlayerInput>();
         Run("wait 8");
@@ -138,54 +118,38 @@ public class WorldTests : GameTest
         Assert.True(player.transform.position.y > 0.8f);
 
         Run("wait 60");
-        for (int i = 0; i < 30 && Find("PowerUp") != null; i++) Run("MoveAxis=1 2");
-        Assert.Null(Find("PowerUp"));
+        for (int i = 0; i < 30 && Find("Green") != null; i++) Run("MoveAxis=1 2");
+        Assert.Null(Find("Green"));
         Run("wait 2");
-        Assert.Equal("R", player.GetComponent<PlayerManager>().Colour);
-        Assert.Equal(0.75f, player.GetComponent<PlayerManager>().FireCD);
+        Assert.Equal("G", player.GetComponent<PlayerManager>().Colour);
+        Assert.Equal(0.25f, player.GetComponent<PlayerManager>().FireCD);
         Assert.False(input.IsControlled);
         Run("wait 30", "space 8");
         Assert.True(input.IsControlled);
-        Assert.Contains("_R_L_", SpriteOf(player));
-        Assert.Single(Engine.Live(), o => o.name == "BulletR(Clone)");
+        Assert.Contains("_G_L_", SpriteOf(player));
+        Assert.Single(Engine.Live(), o => o.name == "BulletG(Clone)");
     }
 
     [Fact]
-    public void AnimTesterLoopsEverySpriteUnderItsPath()
+    public void PreviewsLoopTheirSpritesAndPlayerAnimatorShowsEveryIntroFrameThenIdleWithControlBack()
     {
-        HostScene("Preview", () => Scenes.Add<AnimTester>(Scenes.New("Tester"), ("FilePath", "Stream/Stream_Run_B"), ("Interval", 0.1f))
-            .gameObject.AddComponent<SpriteRenderer>());
-        var shown = new List<string>();
-        for (int i = 0; i < 40; i++)
-        {
-            Run("wait 1");
-            string name = SpriteOf(Find("Tester"));
-            if (name != null && (shown.Count == 0 || shown[^1] != name)) shown.Add(name);
-        }
-        Assert.Equal(new[] { "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1" }, shown.Take(6));
-    }
-
-    [Fact]
-    public void PlayerAnimatorShowsEveryIntroFrameThenLoopsIdleWithControlBack()
-    {
-        HostScene("Preview", () =>
-        {
-            GameObject preview = Scenes.New("Preview");
-            preview.AddComponent<SpriteRenderer>();
-            preview.AddComponent<PlayerInput>().enabled = false;
-            preview.AddComponent<PlayerAnimator>().GetComponent<SpriteData>().CompileAnimSets("G");
-        });
-        GameObject go = Find("Preview");
-        Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1" }, go.GetComponent<SpriteData>().Intro.Select(s => s.name));
-        var shown = new List<string>();
+        Host.Start("EarlierPlayer");
+        GameObject tester = Find("Tester"), preview = Find("Preview");
+        Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1" }, preview.GetComponent<SpriteData>().Intro.Select(s => s.name));
+        var testerShown = new List<string>();
+        var previewShown = new List<string>();
         for (int i = 0; i < 80; i++)
         {
             Run("wait 1");
-            string name = SpriteOf(go);
-            if (name != null && (shown.Count == 0 || shown[^1] != name)) shown.Add(name);
+            foreach ((GameObject go, List<string> shown) in new[] { (tester, testerShown), (preview, previewShown) })
+            {
+                string name = SpriteOf(go);
+                if (name != null && (shown.Count == 0 || shown[^1] != name)) shown.Add(name);
+            }
         }
-        Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1", "P_Idle_G_0", "P_Idle_G_1", "P_Idle_G_0", "P_Idle_G_1" }, shown);
-        Assert.True(go.GetComponent<PlayerInput>().IsControlled);
+        Assert.Equal(new[] { "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1" }, testerShown.Take(6));
+        Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1", "P_Idle_G_0", "P_Idle_G_1", "P_Idle_G_0", "P_Idle_G_1" }, previewShown);
+        Assert.True(preview.GetComponent<PlayerInput>().IsControlled);
         Assert.Equal(0, Engine.Errors);
     }
 }

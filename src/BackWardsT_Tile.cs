@@ -19,10 +19,9 @@ public class BackWardsT_Tile : MonoBehaviour
     [SerializeField]
     private GameObject[] Tile1_1_0;
     /// <summary>
-    /// Exits is never created in this class, so it must hold at least two elements before
-    /// SelectType writes to it.
+    /// Holds the two exits that SelectType records.
     /// </summary>
-    private int[] Exits;
+    private int[] Exits = new int[2];
     // Start is called before the first frame update
     void Start()
     {
@@ -45,9 +44,8 @@ public class BackWardsT_Tile : MonoBehaviour
         {
             if (Entrance == 1)
             {
-                // Random.Range with int arguments excludes the upper bound, so this gives only 0
-                // or 1.
-                switch(Random.Range(0, 2))
+                // Random.Range with int arguments excludes the upper bound, so this gives 0 to 2.
+                switch(Random.Range(0, 3))
                 {
                     case 0:
                         Exits[0] = 1; Exits[1] = 3;
@@ -90,9 +88,7 @@ public class BackWardsT_Tile : MonoBehaviour
         {
             if (Entrance == 1)
             {
-                // Range(0, 1) gives only 0, so with a left direction and entrance 1 the result is
-                // always Tile1_3_1.
-                switch (Random.Range(0, 1))
+                switch (Random.Range(0, 2))
                 {
                     case 0:
                         Exits[0] = 1; Exits[1] = 3;
@@ -134,8 +130,7 @@ public class BackWardsT_Tile : MonoBehaviour
         {
             if (Entrance == 1)
             {
-                // Range(0, 1) gives only 0, so this branch always returns Tile1_1_1.
-                switch (Random.Range(0, 1))
+                switch (Random.Range(0, 2))
                 {
                     case 0:
                         Exits[0] = 1;
@@ -150,8 +145,7 @@ public class BackWardsT_Tile : MonoBehaviour
             }
             else if (Entrance == 3)
             {
-                // Range(0, 3) gives 0, 1 or 2; the case for 3 is never reached.
-                switch (Random.Range(0, 3))
+                switch (Random.Range(0, 4))
                 {
                     case 0:
                         Exits[0] = 1;

@@ -62,8 +62,8 @@ public class Horizontal_Tile : MonoBehaviour
             
             if (Entrance == 1)
             {
-                // The integer upper bound is excluded, so only cases 0 and 1 occur here.
-                switch (Random.Range(0, 2))
+                // The integer upper bound is excluded, so cases 0 to 2 occur here.
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         Exit = 1;
@@ -72,7 +72,7 @@ public class Horizontal_Tile : MonoBehaviour
                         Exit = 0;
                         return Tile1_0;
                     case 2:
-                        Exit = 2;
+                        Exit = 3;
                         return Tile1_3;
                 }
             }
@@ -80,7 +80,7 @@ public class Horizontal_Tile : MonoBehaviour
             // above, so the flow is unchanged.
             if (Entrance == 2)
             {
-                switch (Random.Range(0, 2))
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         Exit = 0;
@@ -114,8 +114,7 @@ public class Horizontal_Tile : MonoBehaviour
             }
             else if(Entrance == 0)
             {
-                // Only 0 to 2 are possible here, so case 3 is never picked.
-                switch (Random.Range(0, 3))
+                switch (Random.Range(0, 4))
                 {
                     case 0:
                         Exit = 0;
@@ -145,7 +144,7 @@ public class Horizontal_Tile : MonoBehaviour
             // travel is mirrored.
             if (Entrance == 0)
             {
-                switch (Random.Range(0, 3))
+                switch (Random.Range(0, 4))
                 {
                     case 0:
                         Exit = 0;
@@ -167,7 +166,7 @@ public class Horizontal_Tile : MonoBehaviour
 
             if (Entrance == 1)
             {
-                switch (Random.Range(0, 3))
+                switch (Random.Range(0, 4))
                 {
                     case 0:
                         Exit = 0;
@@ -187,8 +186,7 @@ public class Horizontal_Tile : MonoBehaviour
 
             if (Entrance == 2)
             {
-                // Only 0 and 1 are possible here, so the result is Tile0_2 or Tile2_2.
-                switch (Random.Range(0, 2))
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         Exit = 0;
@@ -207,7 +205,7 @@ public class Horizontal_Tile : MonoBehaviour
 
             else if(Entrance == 3)
             {
-                switch (Random.Range(0, 2))
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         Exit = 0;
@@ -218,7 +216,7 @@ public class Horizontal_Tile : MonoBehaviour
                         return Tile1_3;
                     case 2:
                         Exit = 3;
-                        return Tile3_2;
+                        return Tile3_3;
 
                 }
             }
@@ -238,9 +236,8 @@ public class Horizontal_Tile : MonoBehaviour
     {
 
         GameObject[] Type = SelectType(Entrance, Dir);
-        // The upper bound is excluded, so the last prefab is never picked; a set of one element
-        // always gives index 0.
-        int Spawn = Random.Range(0, Type.Length - 1);
+        // The upper bound is excluded, so any prefab of the set may be picked.
+        int Spawn = Random.Range(0, Type.Length);
 
         Instantiate(Type[Spawn], Loc, Quaternion.identity);
         // A one-element array, so callers reading Exits[1] from this result would go out of range.

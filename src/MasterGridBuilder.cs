@@ -289,8 +289,8 @@ public class MasterGridBuilder : MonoBehaviour
     {   for (int i = 0; i <= RoomTypes.Length - 2; i++)  /// i is all the valid rooms
         {
            DecideMove();
-           // The fixed 36 cap stops the walk whatever RoomTypes.Length is.
-           if (CurRoom > 36 || ReachedEnd == true)
+           // Stops once the walk passes the last room, whatever RoomTypes.Length is.
+           if (CurRoom > RoomTypes.Length - 2 || ReachedEnd == true)
             { 
                 break;
             }
@@ -333,10 +333,10 @@ public class MasterGridBuilder : MonoBehaviour
     /// </summary>
     void GetRoom(GameObject[] Type, int i)
     {
-        // The last prefab is never chosen because the upper bound is excluded.
-        int Spawn = Random.Range(0, Type.Length -1);
+        // The upper bound is excluded, so any prefab may be chosen.
+        int Spawn = Random.Range(0, Type.Length);
         
-        if(Spawn != PrevRoom && Spawn >= 0 && Spawn < Type.Length -1)
+        if(Spawn != PrevRoom && Spawn >= 0 && Spawn < Type.Length)
         {
             PrevRoom = Spawn;
             Vector2 Coordinate = GridCoordinate(i - 1);
@@ -354,11 +354,10 @@ public class MasterGridBuilder : MonoBehaviour
     
         if(TypeValue == CompareValue)
         {
-            int Spawn = Random.Range(0, Type.Length - 1);
+            int Spawn = Random.Range(0, Type.Length);
             if (Spawn == PrevRoom)
             {
-                // Stepping back from index 0 wraps to the last prefab, the only way that prefab is
-                // ever chosen.
+                // Stepping back from index 0 wraps to the last prefab.
                 Spawn--;
                 
                 if(Spawn < 0)
@@ -393,7 +392,7 @@ public class MasterGridBuilder : MonoBehaviour
             
             // A different type from the previous room makes the pick unrestricted, though PrevRoom
             // is still updated for the next room.
-            int Spawn = Random.Range(0, Type.Length - 1);
+            int Spawn = Random.Range(0, Type.Length);
             PrevRoom = Spawn;
             Vector2 Coordinate = GridCoordinate(i - 1);
             Instantiate(Type[Spawn], Coordinate, Quaternion.identity);
@@ -420,12 +419,12 @@ public class MasterGridBuilder : MonoBehaviour
     /// </summary>
     void AddPossibleOffRoute(int Dir)
     {
-        if (CurRoom % GridSizeX + Dir < GridSizeX) 
+        if (Dir > 0 && CurRoom % GridSizeX + Dir < GridSizeX) 
         {
             OffRoute.Add(OffRoute.Count, CurRoom + Dir);
         }
 
-        else if(CurRoom % GridSizeX + Dir >= 0)
+        else if(Dir < 0 && CurRoom % GridSizeX + Dir >= 0)
         {
             OffRoute.Add(OffRoute.Count, CurRoom + Dir);
         }

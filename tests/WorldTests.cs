@@ -72,28 +72,30 @@ public class WorldTests : GameTest
     [Fact]
     public void HorizontalTilePlacesThePrefabOfTheMatchingSetAndReturnsItsExit()
     {
+        Random.InitState(3);
         HostScene("Tiles", () =>
         {
             Horizontal_Tile tiles = Scenes.New("Tiles").AddComponent<Horizontal_Tile>();
-            foreach (string set in new[] { "1_1", "1_0", "0_2", "2_2" })
+            foreach (string set in new[] { "1_1", "1_0", "1_3", "0_2", "2_2", "3_2" })
             {
-                GameObject prefab = Scenes.New("Tile" + set);
-                Engine.MarkPrefab(prefab);
-                Scenes.Set(tiles, "Tile" + set, new[] { prefab });
+                GameObject[] prefabs = { Scenes.New("Tile" + set + "a"), Scenes.New("Tile" + set + "b") };
+                foreach (GameObject prefab in prefabs) Engine.MarkPrefab(prefab);
+                Scenes.Set(tiles, "Tile" + set, prefabs);
             }
         });
         Horizontal_Tile tile = Get<Horizontal_Tile>("Tiles");
         var exits = new HashSet<int>();
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < 20; i++)
         {
             int exit = Assert.Single(tile.Startup(1, new Vector2(i, 0), SubTile.Direction.Right));
             exits.Add(exit);
-            Assert.Single(Engine.Live(), o => o.name == "Tile1_" + exit + "(Clone)" && o.transform.position.x == i);
+            Assert.Single(Engine.Live(), o => o.name.StartsWith("Tile1_" + exit) && o.transform.position.x == i);
             exit = Assert.Single(tile.Startup(2, new Vector2(i, 5), SubTile.Direction.Left));
             exits.Add(exit);
-            Assert.Single(Engine.Live(), o => o.name == "Tile" + exit + "_2(Clone)" && o.transform.position.x == i);
+            Assert.Single(Engine.Live(), o => o.name.StartsWith("Tile" + exit + "_2") && o.transform.position.x == i);
         }
-        Assert.Equal(new[] { 0, 1, 2 }, exits.OrderBy(e => e));
+        Assert.Equal(new[] { 0, 1, 2, 3 }, exits.OrderBy(e => e));
+        Assert.Contains(Engine.Live(), o => o.name.EndsWith("b(Clone)"));
     }
 
     [Fact]
@@ -136,6 +138,7 @@ public class WorldTests : GameTest
         Host.Start("EarlierPlayer");
         GameObject tester = Find("Tester"), preview = Find("Preview");
         Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1" }, preview.GetComponent<SpriteData>().Intro.Select(s => s.name));
+        preview.GetComponent<SpriteData>().WeaponIdle = Resources.LoadAll<Sprite>("Player/P_GunIdle_G");
         var testerShown = new List<string>();
         var previewShown = new List<string>();
         for (int i = 0; i < 80; i++)
@@ -150,6 +153,15 @@ public class WorldTests : GameTest
         Assert.Equal(new[] { "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1", "Stream_Run_B_0", "Stream_Run_B_1" }, testerShown.Take(6));
         Assert.Equal(new[] { "P_Intro_G_0", "P_Intro_G_1", "P_Idle_G_0", "P_Idle_G_1", "P_Idle_G_0", "P_Idle_G_1" }, previewShown);
         Assert.True(preview.GetComponent<PlayerInput>().IsControlled);
+
+        preview.GetComponent<PlayerAnimator>().WeaponOut = true;
+        var gunShown = new HashSet<string>();
+        for (int i = 0; i < 60; i++)
+        {
+            Run("wait 1");
+            gunShown.Add(SpriteOf(preview));
+        }
+        Assert.Equal(new[] { "P_GunIdle_G_0", "P_GunIdle_G_1" }, gunShown.Where(n => n.StartsWith("P_GunIdle")).Order());
         Assert.Equal(0, Engine.Errors);
     }
 }

@@ -101,11 +101,11 @@ public class InputHandler : MonoBehaviour {
     }
 
     void StateChange() {
-        // Holding a key calls this on every physics step; ChangeState toggles back to "B" when the
-        // mode is already active.
-        if (Input.GetKey("q") && IsControlled) {
+        // A key counts once, when it is let go; ChangeState toggles back to "B" when the mode is
+        // already active.
+        if (Input.GetKeyUp("q") && IsControlled) {
             Stat.ChangeState("G");
-        } else if (Input.GetKey("e") && IsControlled) {
+        } else if (Input.GetKeyUp("e") && IsControlled) {
             Stat.ChangeState("R");
         }
     }

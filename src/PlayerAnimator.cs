@@ -105,7 +105,6 @@ public class PlayerAnimator : MonoBehaviour {
 						CurFrame++;
 					}
 				}else if(!Fire){
-					CurFrame++;
 					CurrentFrame = ActiveGunSet[CurFrame];
 					if(CurFrame >= ActiveGunSet.Length){
 						CurFrame = 0;
@@ -113,7 +112,6 @@ public class PlayerAnimator : MonoBehaviour {
 						CurFrame++;
 					}
 				}else{
-					CurFrame++;
 					CurrentFrame = ActiveLitSet[CurFrame];
 					if(CurFrame >= ActiveLitSet.Length){
 						CurFrame = 0;

@@ -128,7 +128,7 @@ public class HeroTests : GameTest
     {
         StartGame();
         StatusController status = player.GetComponent<StatusController>();
-        Run("wait 20", "q", "wait 3");
+        Run("wait 20", "q 15", "wait 3");
         Assert.Equal("G", status.ColourMode);
         Assert.False(Controlled);
         Assert.StartsWith("Stream_Intro_G", Sprite);

@@ -38,7 +38,7 @@ public class MovingPlatform : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        LoopDT += Time.deltaTime * 1;
+        LoopDT += Time.deltaTime;
 
         if (LoopDT >= LoopTime)
         {

@@ -30,7 +30,7 @@ public class MovingSaw : MonoBehaviour
     {
         // The timer grows here, while the reversal check happens in MoveSaw after the velocity is
         // set for this frame.
-        LoopDT += Time.deltaTime * 1;
+        LoopDT += Time.deltaTime;
         TurnSaw();
         MoveSaw();
       

@@ -206,7 +206,7 @@ public class PlayerAnimation : MonoBehaviour {
 	public void GunState(){
 		if(WeaponOut){
 			// Once GunOutFor passes GunTime with no new shot, the gun sprites are put away.
-			GunOutFor += Time.deltaTime * 1.0f;
+			GunOutFor += Time.deltaTime;
 			if(GunOutFor > GunTime){
 				WeaponOut = false;
 			}

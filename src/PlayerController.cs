@@ -168,7 +168,7 @@ public class PlayerController : MonoBehaviour {
     void FireBullet(float Aim) {
         // The cooldown only counts down while PlayerMovement runs, and it uses Update's deltaTime
         // inside a physics step.
-        FireDT -= Time.deltaTime * 1f;
+        FireDT -= Time.deltaTime;
         // Only a full-strength aim of exactly 1 or -1 fires a shot; partial stick values fall
         // through to the idle branch.
         if (Aim == 1 && FireDT <= 0 && CurE >= ECost) {
@@ -178,7 +178,7 @@ public class PlayerController : MonoBehaviour {
             DeductWeaponCost();
             Anim.WeaponState(Shooting);
             Anim.GunDuration = 0f;
-            GameObject Bullet = Instantiate(LoadedBullet, BulletLoc.position, Quaternion.identity) as GameObject;
+            GameObject Bullet = Instantiate(LoadedBullet, BulletLoc.position, Quaternion.identity);
             BulletRef = Bullet.GetComponent<BulletScript>();
             BulletRef.Setup(Positive);
         } else if (Aim == -1 && FireDT <= 0 && CurE >= ECost) {
@@ -188,7 +188,7 @@ public class PlayerController : MonoBehaviour {
             DeductWeaponCost();
             Anim.WeaponState(Shooting);
             Anim.GunDuration = 0f;
-            GameObject Bullet = Instantiate(LoadedBullet, BulletLoc.position, Quaternion.identity) as GameObject;
+            GameObject Bullet = Instantiate(LoadedBullet, BulletLoc.position, Quaternion.identity);
             BulletRef = Bullet.GetComponent<BulletScript>();
             BulletRef.Setup(Positive);
         } else if (FireDT < ((FireRate) / 2f)) {

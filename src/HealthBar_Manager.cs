@@ -24,13 +24,11 @@ public class HealthBar_Manager : MonoBehaviour {
     }
 
     public void UpdateHealth(float NewHealth) {
-        float f = NewHealth / HealthMax;
-        HealthBar.fillAmount = f;
+        HealthBar.fillAmount = NewHealth / HealthMax;
     }
 
     public void UpdateEnergy(float NewEnergy) {
-        float f = NewEnergy / EnergyMax;
-        Energy.fillAmount = f;
+        Energy.fillAmount = NewEnergy / EnergyMax;
     }
 
     public void UpdateVirus(float NewVirus) {

@@ -67,8 +67,7 @@ public class MasterGridBuilder : MonoBehaviour
     {
         float X = (i % GridSizeX) * BlockDimensions;
         float Y = (i / GridSizeX) * BlockDimensions * -1;
-        Vector2 Coor = new Vector2(X,Y);
-        return Coor; 
+        return new Vector2(X,Y);
     }
 
     /// <summary>

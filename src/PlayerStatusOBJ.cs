@@ -106,12 +106,8 @@ public class PlayerStatusOBJ : MonoBehaviour
     public void Save()
     {
         FileStream FS = File.Open(Application.persistentDataPath + "/PlayerStat.dat", FileMode.Create);
-        // This new object is replaced by CurrentData on the next line, so the written JSON is
-        // always the live data.
-        PlayerStats Stor = new PlayerStats();
-        Stor = CurrentData;
         StreamWriter SW = new StreamWriter(FS);
-        SW.Write(JsonUtility.ToJson(Stor));
+        SW.Write(JsonUtility.ToJson(CurrentData));
         SW.Close();
     }
     public void Load()
@@ -139,8 +135,7 @@ public class PlayerStatusOBJ : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "/PlayerStat.dat"))
         {
             // The start stats are written back, so the next Load reads them.
-            PlayerStats Clear = new PlayerStats();
-            CurrentData = Clear;           
+            CurrentData = new PlayerStats();
             Save();
            
         }

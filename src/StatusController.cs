@@ -134,10 +134,8 @@ public class StatusController : MonoBehaviour {
             IH.IsControlled = true;
         }
     }
-    private float ConsumeStateResource(float ConsumptionRate, float Capacity) {
-        float Temp = Capacity;
-        Temp -= (Time.deltaTime * ConsumptionRate);
-        return Temp;
+    private float ConsumeStateResource(float ConsumptionRate, float Current) {
+        return Current - (Time.deltaTime * ConsumptionRate);
     }
 
     public void IncreaseStateResource(float Increase, bool Virus) {

@@ -159,8 +159,7 @@ public class SubTile : MonoBehaviour
         // XLoc and Y = Dimension - YLoc.
         float X = (i % 3) * (Dimension) + XLoc;
         float Y = ((i / 3) * Dimension) + (YLoc *-1);
-        Vector2 Coor = new Vector2(X, Y);
-        return Coor;
+        return new Vector2(X, Y);
     }
 
     /// <summary>

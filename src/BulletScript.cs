@@ -11,7 +11,7 @@ public class BulletScript : MonoBehaviour {
     Sprite visual;
     PlayerManager player;
     public float TravelTime = 1f;
-    float TravelDistance;
+    float TravelDT;
     float Mod = 1f;
 
    // Use this for initialization
@@ -27,8 +27,8 @@ public class BulletScript : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Despite the name, this adds up seconds alive, compared against TravelTime.
-        TravelDistance += Time.deltaTime;
+        // Seconds alive, compared against TravelTime.
+        TravelDT += Time.deltaTime;
     }
 
 	// FixedUpdate is called at a fixed interval and is independent of frame rate.
@@ -49,7 +49,7 @@ public class BulletScript : MonoBehaviour {
 
 private void LocationCheck()
     {
-        if (TravelDistance > TravelTime)
+        if (TravelDT > TravelTime)
         {
             Destroy(gameObject);
         }

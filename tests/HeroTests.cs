@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 11, through the host's MainGame scene and typed input.
+/// The hero, its hazards, pause and game over, through the host's MainGame scene and typed input.
 /// </summary>
 public class HeroTests : GameTest
 {

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5, through the host's MainMenu scene and its buttons.
+/// The title, the menus, the upgrade screen and the saved stats, through the host's MainMenu scene
+/// and its buttons.
 /// </summary>
 public class MenuTests : GameTest
 {

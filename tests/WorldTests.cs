@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 to 15: platform and saw, the level, the earlier player and the sprite previews, the last
-/// two through the host's scene EarlierPlayer.
+/// The platform and saw, the level, the earlier player and the sprite previews, the last two
+/// through the host's scene EarlierPlayer.
 /// </summary>
 public class WorldTests : GameTest
 {

@@ -88,8 +88,7 @@ public class StatusController : MonoBehaviour {
 
     //Colour Changes
     public void ChangeState(string C) {
-        // Picking the active colour again toggles it off to "B"; this is why holding the key flips
-        // the mode back and forth.
+        // Picking the active colour again toggles it off to "B".
         if (C == ColourMode && C != "B") {
             ChangeState("B");
         } else {
